@@ -1,0 +1,190 @@
+using System;
+using System.Web;
+using System.Data;
+using System.Linq;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Security.Cryptography;
+using MySql.Data.MySqlClient;
+namespace evberex.Account
+{
+    public partial class Login : System.Web.UI.Page
+    {
+        int intVisitor = 0;
+        DataTable dtUserInfo;
+        DbTransactionUsingPooling objDataTransaction = new DbTransactionUsingPooling();
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                objDataTransaction.createDbConnections();
+                if (!IsPostBack)
+                {
+                    txtUserName.Focus();
+                    if (Session["user"] != null)
+                    {
+                        Response.Redirect("~/default.aspx", true);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                clsLogWriter.writeEx(ex, this);
+            }
+        }
+
+        private bool ValidateUser(string userName, string passWord)
+        {
+            string userPass = null;
+
+            try
+            {
+                dtUserInfo = objDataTransaction.SelectDataTable("select * from user_master where user_id='" + MySqlHelper.EscapeString(userName) + "'");
+
+                if (dtUserInfo.Equals(null) == false)
+                {
+                    userPass = dtUserInfo.Rows[0]["password"].ToString();
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine("[ValidateUser] Exception " + ex.Message);
+                clsLogWriter.writeEx(ex, this);
+            }
+            if (userPass == null)
+                return false;
+            else
+                return String.Compare(userPass, passWord, false) == 0;
+
+
+        }
+
+        protected void cmdLogin_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (txtUserName.Text.Equals("") == true && txtUserPass.Text.Equals("") == true)
+                {
+                    lblMsg.Text = "Please provide the username and password.";
+                    return;
+                }
+                else if (txtUserName.Text.Equals("") == true && txtUserPass.Text.Equals("") == false)
+                {
+                    lblMsg.Text = "Please provide the username.";
+                    return;
+                }
+                else if (txtUserName.Text.Equals("") == false && txtUserPass.Text.Equals("") == true)
+                {
+                    lblMsg.Text = "Please provide the password.";
+                    return;
+                }
+                HttpBrowserCapabilities ABC = Request.Browser;
+                string strBrowserType = ABC.Browser.ToString();
+                HttpRequest currentRequest = HttpContext.Current.Request;
+                string sIPAddress = string.Empty;
+
+                if (System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"] != null)
+                {
+                    sIPAddress = System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString();
+
+                }
+                else if (System.Web.HttpContext.Current.Request.UserHostAddress.Length != 0)
+                {
+                    sIPAddress = System.Web.HttpContext.Current.Request.UserHostAddress;
+                }
+                clsLogWriter.writeExMsg("UserName : " + txtUserName.Text.ToString() + " : Browser : " + ABC.Browser.ToString() + " : Version : " + ABC.Version.ToString() + " : IP : " + sIPAddress, this);
+                if (ValidateUser(txtUserName.Text, txtUserPass.Text) == true)
+                {
+                    Session["user_id"] = dtUserInfo.Rows[0]["user_id"].ToString();
+                    Session["name"] = dtUserInfo.Rows[0]["name"].ToString();
+                    Session["role"] = dtUserInfo.Rows[0]["role"].ToString();
+                    FormsAuthentication.RedirectFromLoginPage(txtUserName.Text, true);
+                    Response.Redirect("~/default.aspx", false);
+                }
+                else
+                {
+                    lblMsg.Text = "Your login attempt was not successful. Please try again.";
+                    clsLogWriter.writeExMsg("Login Failed", this);
+                }
+            }
+            catch (Exception ex)
+            {
+                clsLogWriter.writeEx(ex, this);
+            }
+        }
+
+        protected void LinkButtonCantLogIn_Click(object sender, EventArgs e)
+        {
+            lblMsg.Visible = false;
+            try
+            {
+                if (txtUserName.Text.ToString() == "")
+                {
+                    lblMsg.Text = "Please Enter User.";
+                    lblMsg.Visible = true;
+                    return;
+                }
+                string email_id = null;
+                string userpass = null;
+                dtUserInfo = objDataTransaction.SelectDataTable("select a.user_id, a.disp_name,a.password, a.email_id from users_info AS a where a.user_id = '" + MySqlHelper.EscapeString(txtUserName.Text.ToString()) + "'");
+                if (dtUserInfo.Equals(null) == false)
+                {
+                    if (dtUserInfo.Rows.Count > 0)
+                    {
+                        if (dtUserInfo.Rows[0]["email_id"]!=null)
+                        {
+                            email_id = dtUserInfo.Rows[0]["email_id"].ToString();
+                            if ( email_id !="" )
+                            {
+                                userpass = dtUserInfo.Rows[0]["password"].ToString();
+                                int result = sendMail(email_id, "Forgot Password", "Your Password is " + userpass);
+                                if (result == 1)
+                                {
+                                    lblMsg.Text = "Password has been sent to your email address.";
+                                    lblMsg.Visible = true;
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        lblMsg.Text = "Unauthorized User.";
+                        lblMsg.Visible = true;
+                    }
+                   
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine("[ValidateUser] Exception " + ex.Message);
+                clsLogWriter.writeEx(ex, this);
+            }
+        }
+
+        public int sendMail(string mailTo, string mailSub, string mailBody)
+        {
+            try
+            {
+                System.Web.Mail.SmtpMail.SmtpServer = "mail.sender.example";
+                System.Web.Mail.MailMessage objmessage = new System.Web.Mail.MailMessage();
+                objmessage.From = "noreply@sender.example";
+                objmessage.To = mailTo;
+                objmessage.Subject = mailSub;
+                objmessage.Body = mailBody;
+                lblMsg.Text = "Please wait.....";
+                lblMsg.Visible = true;
+                System.Web.Mail.SmtpMail.Send(objmessage);
+                lblMsg.Visible = false;
+                return 1;
+            }
+            catch (Exception ex)
+            {
+                clsLogWriter.writeEx(ex, this);
+                return 0;
+            }
+        }
+    }
+}

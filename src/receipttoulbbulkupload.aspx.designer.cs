@@ -1,0 +1,37 @@
+namespace evberex
+{
+    public partial class receipttoulbbulkupload
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.ScriptManager ScriptManager_1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Span1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Span2;
+        protected global::System.Web.UI.WebControls.Label lblUser;
+        protected global::System.Web.UI.WebControls.LinkButton linkLogout;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A17;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A38;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A39;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A48;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Li1;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A555;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A558;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A556;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A557;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A958;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A959;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Li2;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A1;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A2;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A3;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A4;
+        protected global::System.Web.UI.WebControls.LinkButton lnkbtnTemplateDownload;
+        protected global::System.Web.UI.UpdatePanel UpdatePanel4;
+        protected global::System.Web.UI.WebControls.FileUpload FileUploadDocument;
+        protected global::System.Web.UI.WebControls.Button btnReport;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden1;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden2;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden3;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden4;
+    }
+}

@@ -1,0 +1,52 @@
+namespace evberex
+{
+    public partial class releasetoulbentry
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.ScriptManager ScriptManager_1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Span1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Span2;
+        protected global::System.Web.UI.WebControls.Label lblUser;
+        protected global::System.Web.UI.WebControls.LinkButton linkLogout;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A17;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A38;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A39;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A48;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Li1;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A555;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A558;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A556;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A557;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A958;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A959;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl Li2;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A1;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A2;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A3;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor A4;
+        protected global::System.Web.UI.UpdatePanel UpdatePanel4;
+        protected global::System.Web.UI.WebControls.DropDownList ddlDistrict;
+        protected global::System.Web.UI.WebControls.DropDownList ddlULB;
+        protected global::System.Web.UI.WebControls.DropDownList ddlComponent;
+        protected global::System.Web.UI.WebControls.DropDownList ddlGOType;
+        protected global::System.Web.UI.HtmlControls.HtmlTableRow rowprojectdetails;
+        protected global::System.Web.UI.WebControls.Label lblFY;
+        protected global::System.Web.UI.WebControls.DropDownList ddlFY;
+        protected global::System.Web.UI.WebControls.Label lblannexureid;
+        protected global::System.Web.UI.WebControls.DropDownList ddlannexureid;
+        protected global::System.Web.UI.WebControls.TextBox txtGONo;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl div3;
+        protected global::AjaxControlToolkit.CalendarExtender CalendarExtender1;
+        protected global::AjaxControlToolkit.TextBoxWatermarkExtender TextBoxWatermarkExtender235;
+        protected global::System.Web.UI.WebControls.TextBox txtGOdate;
+        protected global::System.Web.UI.WebControls.ImageButton ImageButtonDateLastClng;
+        protected global::System.Web.UI.WebControls.TextBox txtGOamt;
+        protected global::System.Web.UI.WebControls.CompareValidator CompareValidator1;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden1;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden2;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden3;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden4;
+        protected global::System.Web.UI.WebControls.Button btnSave;
+    }
+}
