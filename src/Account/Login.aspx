@@ -24,6 +24,7 @@
                 <asp:Button Text="Login" class="btn btn-primary" runat="server" ID="cmdLogin" OnClick="cmdLogin_Click" />
             </div>
         </div>
+        <asp:LinkButton ID="LinkButtonCantLogIn" runat="server" Text="Forgot password?" OnClick="LinkButtonCantLogIn_Click"></asp:LinkButton>
         <asp:Label ID="lblMsg" CssClass="text-center" runat="server" ForeColor="Red"></asp:Label>
     </div>
 </asp:Content>

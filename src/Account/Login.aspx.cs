@@ -24,7 +24,7 @@ namespace evberex.Account
                 if (!IsPostBack)
                 {
                     txtUserName.Focus();
-                    if (Session["user"] != null)
+                    if (Session["user_id"] != null)
                     {
                         Response.Redirect("~/default.aspx", true);
                     }
