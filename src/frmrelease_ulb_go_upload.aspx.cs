@@ -253,7 +253,7 @@ namespace evberex
                             strGONo = strGONo.Replace(" ", "");
                             strGONo = strGONo.Replace('(', '^');
                             strGONo = strGONo.Replace(')', '!');
-                            postedFile.SaveAs(Server.MapPath("~\\uploadfile") + "\\" + strGONo + "_" + strDate + ".pdf");
+                            postedFile.SaveAs(Server.MapPath("~/uploadfile") + "\\" + strGONo + "_" + strDate + ".pdf");
                             strName = postedFile.FileName.ToString().Trim();
                             string strFnm = strGONo + "_" + strDate + ".pdf";
                             string strSQL = "update release_details set go_uploadedfile_nm='" + EscapeSqlValue(strFnm) + "' where go_no='" + EscapeSqlValue(ddlGO.SelectedItem.Text.Trim()) + "'";

@@ -319,7 +319,7 @@ public partial class receiptulbgoupload : System.Web.UI.Page
                     // "12#2020_2021_03_05_14_07_09.pdf". The extension is always ".pdf" whatever
                     // the uploaded file's own name was; two saves for one order in the same second
                     // write to the same file.
-                    myFile.SaveAs(Server.MapPath("~\\uploadfile") + "\\" + strFileNameNew + "_" + strDateTime + ".pdf");
+                    myFile.SaveAs(Server.MapPath("~/uploadfile") + "\\" + strFileNameNew + "_" + strDateTime + ".pdf");
                     savePath = myFile.FileName.ToString().Trim();
 
                     strUploadFileName = strFileNameNew+ "_"+strDateTime + ".pdf";

@@ -124,6 +124,8 @@ namespace evberex
                     Response.AddHeader("content-disposition", "attachment;  filename=Receipt Template_Bulk GO upload.xlsx");
                     Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                     Response.BinaryWrite(package.GetAsByteArray());
+                    Response.Flush();
+                    Response.SuppressContent = true;
                     Response.End();
 
                 }
@@ -166,8 +168,8 @@ namespace evberex
                             filname = filname.Replace("-", "_");
 
                             //saving as excel file
-                            file.SaveAs(Server.MapPath("~\\uploadfile") + "\\" + filname + ".xlsx");
-                            FileInfo excelFile = new FileInfo(Server.MapPath("~\\uploadfile") + "\\" + filname + ".xlsx");
+                            file.SaveAs(Server.MapPath("~/uploadfile") + "\\" + filname + ".xlsx");
+                            FileInfo excelFile = new FileInfo(Server.MapPath("~/uploadfile") + "\\" + filname + ".xlsx");
 
 
                             using (ExcelPackage excelPackage = new ExcelPackage(excelFile))

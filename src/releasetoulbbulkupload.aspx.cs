@@ -114,6 +114,8 @@ namespace evberex
                     Response.AddHeader("content-disposition", "attachment;  filename=Template_Bulk GO upload.xlsx");
                     Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                     Response.BinaryWrite(objExcelPackage.GetAsByteArray());
+                    Response.Flush();
+                    Response.SuppressContent = true;
                     Response.End();
                 }
             }
@@ -147,8 +149,8 @@ namespace evberex
                             savepath = savepath.Replace(":", "_");
                             savepath = savepath.Replace("-", "_");
 
-                            myFile.SaveAs(Server.MapPath("~\\uploadfile") + "\\" + savepath + ".xlsx");
-                            FileInfo objFileInfo = new FileInfo(Server.MapPath("~\\uploadfile") + "\\" + savepath + ".xlsx");
+                            myFile.SaveAs(Server.MapPath("~/uploadfile") + "\\" + savepath + ".xlsx");
+                            FileInfo objFileInfo = new FileInfo(Server.MapPath("~/uploadfile") + "\\" + savepath + ".xlsx");
 
                             using (EO.ExcelPackage excelPackage = new EO.ExcelPackage(objFileInfo))
                             {

@@ -467,7 +467,7 @@ namespace evberex
                 // table is used.
                 int intIndex = int.Parse(strID.Substring(6, strID.Trim().Length - 6));
 
-                strImgNm = Server.MapPath("~\\uploadfile") + "\\" + dtData.Rows[intIndex][9].ToString();
+                strImgNm = Server.MapPath("~/uploadfile") + "\\" + dtData.Rows[intIndex][9].ToString();
                 strImgNm2 = dtData.Rows[intIndex][9].ToString();
 
 
@@ -481,9 +481,12 @@ namespace evberex
                         Response.ContentType = "application/octet-stream";
                         Response.AddHeader("Content-Disposition", "filename=" + file.Name);
                         Response.TransmitFile(Server.MapPath("~/uploadfile/") + strImgNm2);
-                        // Response.End stops the page so no page markup is appended after the file
-                        // bytes; it does this by raising ThreadAbortException, which the catch
-                        // below receives and logs.
+                        // Flush sends the file and SuppressContent keeps page markup from being
+                        // appended after it; Response.End then stops the page by raising
+                        // ThreadAbortException, which the catch below receives and logs. Under
+                        // Mono that abort is at times lost in the catch, and the page renders on.
+                        Response.Flush();
+                        Response.SuppressContent = true;
                         Response.End();
 
                     }
@@ -507,7 +510,7 @@ namespace evberex
                 // For ID "btnpreq3", Substring(7, 8 - 7) yields "3".
                 int intIndex = int.Parse(strID.Substring(7, strID.Trim().Length - 7));
 
-                strImgNm = Server.MapPath("~\\uploadfile") + "\\" + dtData.Rows[intIndex][9].ToString();
+                strImgNm = Server.MapPath("~/uploadfile") + "\\" + dtData.Rows[intIndex][9].ToString();
                 strImgNm2 = dtData.Rows[intIndex][9].ToString();
                 string image = strImgNm;
                 System.Net.WebClient client = new System.Net.WebClient();
@@ -730,8 +733,11 @@ namespace evberex
                     Response.AddHeader("content-disposition", "attachment;  filename=" + ddlULB.SelectedItem.Text + "_GOs receivey by ALLAREL Report.xlsx");
                     Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                     Response.BinaryWrite(pck.GetAsByteArray());
-                    // Ends the response so only the workbook bytes reach the client; the resulting
-                    // ThreadAbortException is caught and logged below.
+                    // Flush and SuppressContent let only the workbook bytes reach the client; End
+                    // stops the page, and the resulting ThreadAbortException is caught and logged
+                    // below.
+                    Response.Flush();
+                    Response.SuppressContent = true;
                     Response.End();
                 }
 

@@ -412,7 +412,7 @@ namespace evberex
                 System.IO.FileInfo file;
                 DataTable LdtData = (DataTable)ViewState["datareport"];
                 int k = int.Parse(id.Substring(6, id.Trim().Length - 6));
-                strImgNm = Server.MapPath("~\\uploadfile") + "\\" + LdtData.Rows[k][9].ToString();
+                strImgNm = Server.MapPath("~/uploadfile") + "\\" + LdtData.Rows[k][9].ToString();
                 strImgNm2 = LdtData.Rows[k][9].ToString();
                 if (id.Substring(0, 6) == "btnpre")
                 {
@@ -424,6 +424,8 @@ namespace evberex
                         Response.ContentType = "application/octet-stream";
                         Response.AddHeader("Content-Disposition", "filename=" + file.Name);
                         Response.TransmitFile(Server.MapPath("~/uploadfile/") + strImgNm2);
+                        Response.Flush();
+                        Response.SuppressContent = true;
                         Response.End();
                     }
                 }
@@ -448,7 +450,7 @@ namespace evberex
                 string id = button.ID;
                 DataTable LdtData = (DataTable)ViewState["datareport"];
                 int k = int.Parse(id.Substring(7, id.Trim().Length - 7));
-                strImgNm = Server.MapPath("~\\uploadfile") + "\\" + LdtData.Rows[k][9].ToString();
+                strImgNm = Server.MapPath("~/uploadfile") + "\\" + LdtData.Rows[k][9].ToString();
                 strImgNm2 = LdtData.Rows[k][9].ToString();
 
                 string fileName = strImgNm;
@@ -647,6 +649,8 @@ namespace evberex
                 Response.AddHeader("content-disposition", "attachment;  filename=" +ddlULB.SelectedItem.Text+ "_GOs released to ULB Report.xlsx");
                 Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                 Response.BinaryWrite(excel.GetAsByteArray());
+                Response.Flush();
+                Response.SuppressContent = true;
                 Response.End();
 
             }
