@@ -49,23 +49,7 @@ CREATE TABLE release_details (
     PRIMARY KEY (slno)
 );
 
-CREATE TABLE receipt_details (
-    slno varchar(10) NOT NULL,
-    district varchar(100),
-    ulb_code int,
-    ulb_name varchar(200),
-    component_nm varchar(50),
-    fy varchar(20),
-    slno_anexmaster varchar(10),
-    annexured_id varchar(50),
-    go_type varchar(100),
-    go_no varchar(100),
-    go_date date,
-    go_amt decimal(18,2),
-    ins_dt datetime,
-    go_uploadedfile_nm varchar(300),
-    PRIMARY KEY (slno)
-);
+CREATE TABLE receipt_details LIKE release_details;
 
 INSERT INTO user_master (user_id, password, name, role) VALUES
     ('admin', 'admin@123', 'Administrator', 'Administrator'),
