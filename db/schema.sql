@@ -51,16 +51,21 @@ CREATE TABLE release_details (
 
 CREATE TABLE receipt_details LIKE release_details;
 
+-- Passwords are kept as PBKDF2 hashes (see Account/Login.aspx.cs); the README lists them.
 INSERT INTO user_master (user_id, password, name, role) VALUES
-    ('admin', 'admin@123', 'Administrator', 'Administrator'),
-    ('rampur', 'rampur@123', 'Rampur Municipality', 'ULB');
+    ('admin', 'PBKDF2$TPLNZc+PCUbl0+dSiu/zVQ==$sjHNUTFmkwBvOQ/W5wp47ujtPc+RdkV4SYOwXJpzRxQ=', 'Administrator', 'Administrator'),
+    ('rampur', 'PBKDF2$G+mrEVbmf8vCCYTPEgqMwA==$BBpvLwmjF8TKqnDsfTWmhhA25CWpsAsXS0r2DHmG3k0=', 'Rampur Municipality', 'ULB'),
+    ('sitapur', 'PBKDF2$G1jRms61cdz9rMofUGY0Dg==$CwFh+vqTNXCZOv5S8VbSZZdOCIvP9vv6GeAhSQkyWlk=', 'Sitapur Municipality', 'ULB'),
+    ('sonpur', 'PBKDF2$ryg76dxDLvzE/oq4oX93XA==$BUbhc6ezOQh/reD/1ziuTo4VHVtvFtU1+jbUvY0qguo=', 'Sonpur NAC', 'ULB');
 
 INSERT INTO users_info (user_id, disp_name, password, email_id) VALUES
-    ('admin', 'Administrator', 'admin@123', 'admin@evberex.example');
+    ('admin', 'Administrator', NULL, 'admin@evberex.example'),
+    ('sonpur', 'Sonpur NAC', NULL, 'sonpur@evberex.example');
 
 INSERT INTO ulb_master (ulb_code, ulb_name, district) VALUES
     (101, 'Rampur Municipality', 'Rampur'),
     (102, 'Sonpur NAC', 'Rampur'),
+    (103, 'Tanda NAC', 'Rampur'),
     (201, 'Sitapur Municipality', 'Sitapur');
 
 INSERT INTO annexure_master (slno, ulb_name, fy, annexured_id) VALUES

@@ -123,14 +123,16 @@ namespace evberex
             }
         }
         /// <summary>
-        /// Returns null on failure, after logging the statement together with the error.
+        /// Returns null on failure, after logging the statement together with the error. Values
+        /// named in the statement as @name are passed in arrParams.
         /// </summary>
-        public DataTable SelectDataTable(string strSQLStmt)
+        public DataTable SelectDataTable(string strSQLStmt, params MySqlParameter[] arrParams)
         {
             try
             {
                 objConnection.Open();
                 objDataAdapter = new MySqlDataAdapter(strSQLStmt, objConnection);
+                objDataAdapter.SelectCommand.Parameters.AddRange(arrParams);
                 DataTable objDataTable1 = new DataTable();
                 objDataAdapter.Fill(objDataTable1);
                 objDataAdapter.FillSchema(objDataTable1, SchemaType.Source);
@@ -184,9 +186,10 @@ namespace evberex
             }
         }
         /// <summary>
-        /// Returns -1 on error, otherwise the affected row count.
+        /// Returns -1 on error, otherwise the affected row count. Values named in the statement as
+        /// @name are passed in arrParams.
         /// </summary>
-        public int executeNonSelectSQL(string strSQLStmt)
+        public int executeNonSelectSQL(string strSQLStmt, params MySqlParameter[] arrParams)
         {
 
             int intStatus = -1;
@@ -194,6 +197,7 @@ namespace evberex
             {
                 objConnection.Open();
                 objCommand = new MySqlCommand(strSQLStmt, objConnection);
+                objCommand.Parameters.AddRange(arrParams);
                 intStatus = objCommand.ExecuteNonQuery();
             }
             catch (Exception ex)

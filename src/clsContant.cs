@@ -18,8 +18,8 @@ namespace evberex
     public static class clsContant
     {
         /// <summary>
-        /// Shared connection handed to DataTransaction calls in setPicName. This class never opens
-        /// or closes it.
+        /// Shared connection. setPicName no longer uses it: it opens and closes a connection of its
+        /// own for each call.
         /// </summary>
         public static MySql.Data.MySqlClient.MySqlConnection objDBcon;
 
@@ -307,7 +307,7 @@ namespace evberex
         /// </summary>
         public static bool ageCalculator(DateTime dtFrom, DateTime dtTo)
         {
-
+            bool booAge = false;
             try
             {
                 if (dtFrom > dtTo)
@@ -458,17 +458,19 @@ namespace evberex
             return strValue == null ? "" : MySqlHelper.EscapeString(strValue);
         }
         /// <summary>
-        /// Only the row matching both obj_code and file_name gets the new code. The update runs
-        /// before the file copy. Any copy error, for example when a target file with that name
-        /// already exists, is swallowed after the update has been made.
+        /// Only the row matching both obj_code and file_name gets the new code. The file is copied
+        /// first, so a copy error, for example when a target file with that name already exists,
+        /// is swallowed before any update is made.
         /// </summary>
         public static void setPicName(string strPicFileNm, string strChldId)
         {
+            DataTransaction objData = new DataTransaction();
+            MySqlConnection objDBcon = null;
             try
             {
                 string strPictureCode = "";
-                DataTransaction objData = new DataTransaction();
-                DataTable dtchld = objData.SelectDataTable("select obj_code, pic_code from survey_details where obj_code = '" + escapeSql(strChldId) + "' AND pic_code IS NOT NULL", clsContant.objDBcon);
+                objDBcon = objData.CreateDbConnections();
+                DataTable dtchld = objData.SelectDataTable("select obj_code, pic_code from survey_details where obj_code = '" + escapeSql(strChldId) + "' AND pic_code IS NOT NULL", objDBcon);
                 // SelectDataTable returns null when the query fails. Stop before numbering or
                 // copying anything.
                 if (dtchld == null) return;
@@ -482,18 +484,22 @@ namespace evberex
                     //If rowcount = 4 then strPictureCode = 293_5
                     strPictureCode = strChldId + "_" + (dtchld.Rows.Count + 1).ToString();
                 }
-                //Update pic_code field. This field to be used to get the pic in the app.
-                int intUpdPic = objData.executeNonSelectSQL("update survey_details set pic_code = '" + escapeSql(strPictureCode) + "' where obj_code = '" + escapeSql(strChldId) + "' and file_name='" + escapeSql(strPicFileNm) + "'", clsContant.objDBcon);
-
                 //Copy the uploaded pic in the server under its pic code name
                 if (System.IO.File.Exists(HttpContext.Current.Server.MapPath("~") + @"\uploadfile\" + strPicFileNm + ".jpg") == true)
                 {
                     System.IO.File.Copy(HttpContext.Current.Server.MapPath("~") + @"\uploadfile\" + strPicFileNm + ".jpg", HttpContext.Current.Server.MapPath("~") + @"\uploadfile\" + strPictureCode + ".jpg");
                 }
+
+                //Update pic_code field. This field to be used to get the pic in the app.
+                int intUpdPic = objData.executeNonSelectSQL("update survey_details set pic_code = '" + escapeSql(strPictureCode) + "' where obj_code = '" + escapeSql(strChldId) + "' and file_name='" + escapeSql(strPicFileNm) + "'", objDBcon);
             }
             catch (Exception)
             {
 
+            }
+            finally
+            {
+                if (objDBcon != null) objData.closeDBConnection(objDBcon);
             }
         }
         /// <summary>
@@ -521,7 +527,8 @@ namespace evberex
         public static string getFinancialYr(DateTime dtDate)
         {
             // April starts the year: March 2015 gives "2014-2015" and April 2015 gives
-            // "2015-2016". The result is also stored in the shared strFinYear.
+            // "2015-2016".
+            string strFinYear = "";
             try
             {
 
@@ -648,6 +655,12 @@ namespace evberex
             catch (Exception ex)
             {
                 msg = ex.Message + "Problem occured.";
+            }
+            finally
+            {
+                // Disposing the message also closes the attachment's file.
+                message.Dispose();
+                smtpClient.Dispose();
             }
             return msg;
         }

@@ -50,7 +50,7 @@ namespace evberex
             // leaves the markup defaults.
             if (!IsPostBack)
             {
-                if (Session["role"].ToString() == "Administrator")
+                if (Convert.ToString(Session["role"]) == "Administrator")
                 {
                     A555.Visible = true;
                     A556.Visible = true;
@@ -61,7 +61,7 @@ namespace evberex
                     A3.Visible = true;
                     A4.Visible = true;
                 }
-                else if (Session["role"].ToString() == "ULB")
+                else if (Convert.ToString(Session["role"]) == "ULB")
                 {
                     A555.Visible = false;
                     A556.Visible = false;

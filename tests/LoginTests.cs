@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -70,13 +71,13 @@ namespace evberex.Tests
         }
 
         [Fact]
-        public async Task Forgot_password_mails_the_password_to_the_users_address()
+        public async Task Forgot_password_mails_a_new_password_that_signs_in()
         {
             string maildir = Path.Combine(Environment.GetEnvironmentVariable("EVBEREX_MAILDIR") ?? "", "new");
             DateTime since = DateTime.UtcNow.AddSeconds(-1);
             Browser browser = new Browser();
             await browser.Get("Account/Login.aspx");
-            await browser.Set("txtUserName", "admin").PostBack("LinkButtonCantLogIn");
+            await browser.Set("txtUserName", "sonpur").PostBack("LinkButtonCantLogIn");
             Assert.Contains("Password has been sent to your email address.", browser.Html);
             string mail = "";
             for (int i = 0; i < 50 && mail == ""; i++)
@@ -84,8 +85,10 @@ namespace evberex.Tests
                 mail = string.Join("\n", Directory.GetFiles(maildir).Where(f => File.GetLastWriteTimeUtc(f) >= since).Select(File.ReadAllText));
                 if (mail == "") await Task.Delay(200);
             }
-            Assert.Contains("X-RcptTo: admin@evberex.example", mail);
-            Assert.Contains("Your Password is admin@123", mail);
+            Assert.Contains("X-RcptTo: sonpur@evberex.example", mail);
+            string password = Regex.Match(mail, @"Your Password is (\S+)").Groups[1].Value;
+            Assert.NotEqual("sonpur@123", password);
+            await Browser.SignIn("sonpur", password);
         }
 
         [Theory]

@@ -56,10 +56,40 @@ namespace evberex.Account
             }
             if (userPass == null)
                 return false;
+            else if (userPass.StartsWith("PBKDF2$"))
+                return String.Compare(userPass, HashPassword(passWord, Convert.FromBase64String(userPass.Split('$')[1])), false) == 0;
+            else if (String.Compare(userPass, passWord, false) == 0)
+            {
+                // A password still stored as plain text is replaced by its hash when it is used.
+                StorePassword(dtUserInfo.Rows[0]["user_id"].ToString(), passWord);
+                return true;
+            }
             else
-                return String.Compare(userPass, passWord, false) == 0;
+                return false;
 
 
+        }
+
+        /// <summary>
+        /// The stored form of a password: "PBKDF2$", the salt, "$" and the PBKDF2 (HMAC-SHA256)
+        /// hash, both in Base64. A null salt draws a new random one.
+        /// </summary>
+        private static string HashPassword(string passWord, byte[] salt)
+        {
+            if (salt == null)
+            {
+                salt = new byte[16];
+                using (RandomNumberGenerator rng = RandomNumberGenerator.Create()) rng.GetBytes(salt);
+            }
+            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(passWord, salt, 10000, HashAlgorithmName.SHA256))
+            {
+                return "PBKDF2$" + Convert.ToBase64String(salt) + "$" + Convert.ToBase64String(pbkdf2.GetBytes(32));
+            }
+        }
+
+        private int StorePassword(string userId, string passWord)
+        {
+            return objDataTransaction.executeNonSelectSQL("update user_master set password=@password where user_id=@user_id", new MySqlParameter("@password", HashPassword(passWord, null)), new MySqlParameter("@user_id", userId));
         }
 
         protected void cmdLogin_Click(object sender, EventArgs e)
@@ -139,9 +169,13 @@ namespace evberex.Account
                             email_id = dtUserInfo.Rows[0]["email_id"].ToString();
                             if ( email_id !="" )
                             {
-                                userpass = dtUserInfo.Rows[0]["password"].ToString();
+                                // Only a hash of the password is kept, so a new password is mailed, and
+                                // it replaces the old one once the mail has gone.
+                                byte[] arrNewPass = new byte[9];
+                                using (RandomNumberGenerator rng = RandomNumberGenerator.Create()) rng.GetBytes(arrNewPass);
+                                userpass = Convert.ToBase64String(arrNewPass);
                                 int result = sendMail(email_id, "Forgot Password", "Your Password is " + userpass);
-                                if (result == 1)
+                                if (result == 1 && StorePassword(dtUserInfo.Rows[0]["user_id"].ToString(), userpass) > 0)
                                 {
                                     lblMsg.Text = "Password has been sent to your email address.";
                                     lblMsg.Visible = true;
@@ -182,6 +216,7 @@ namespace evberex.Account
             }
             catch (Exception ex)
             {
+                lblMsg.Text = "Mail could not be sent. Please try again later.";
                 clsLogWriter.writeEx(ex, this);
                 return 0;
             }
