@@ -142,6 +142,7 @@ namespace evberex
             try
             {
                 int imported = 0;
+                string strNotImported = "";
                 if (FileUploadDocument.HasFile)// check file availabilty
                 {
 
@@ -165,7 +166,7 @@ namespace evberex
 
                             string filname = strDLLastRun.ToString().Replace(" ", "_");
                             filname = filname.Replace(":", "_");
-                            filname = filname.Replace("-", "_");
+                            filname = filname.Replace("-", "_") + "_" + Guid.NewGuid().ToString("N");
 
                             //saving as excel file
                             file.SaveAs(Server.MapPath("~/uploadfile") + "\\" + filname + ".xlsx");
@@ -196,49 +197,49 @@ namespace evberex
                                 }
 
                                 //  header check
-                                if (excelWorksheet.Cells[1, 1].Value.ToString().Trim() != "ulb")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 1].Value).Trim() != "ulb")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if (excelWorksheet.Cells[1, 2].Value.ToString().Trim() != "component")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 2].Value).Trim() != "component")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if (excelWorksheet.Cells[1, 3].Value.ToString().Trim() != "fy")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 3].Value).Trim() != "fy")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if (excelWorksheet.Cells[1, 4].Value.ToString().Trim() != "annexure id")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 4].Value).Trim() != "annexure id")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if (excelWorksheet.Cells[1, 5].Value.ToString().Trim() != "source of fund")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 5].Value).Trim() != "source of fund")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if (excelWorksheet.Cells[1, 6].Value.ToString().Trim() != "go no")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 6].Value).Trim() != "go no")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if (excelWorksheet.Cells[1, 7].Value.ToString().Trim() != "go date")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 7].Value).Trim() != "go date")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if (excelWorksheet.Cells[1, 8].Value.ToString().Trim() != "go amount")
+                                if (Convert.ToString(excelWorksheet.Cells[1, 8].Value).Trim() != "go amount")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
@@ -267,7 +268,7 @@ namespace evberex
 
                                     for (int col = 1; col <= 8; col++)
                                     {
-                                        if (string.IsNullOrEmpty(excelWorksheet.Cells[row, col].Value.ToString()))
+                                        if (string.IsNullOrEmpty(Convert.ToString(excelWorksheet.Cells[row, col].Value)))
                                         {
                                             ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Blank or Empty Cell')", true);
                                             excelPackage.Dispose();
@@ -277,11 +278,15 @@ namespace evberex
                                         if (col ==7)
                                         {
                                             string format = "dd/MM/yyyy";
+                                            object goDate = excelWorksheet.Cells[row, col].Value;
+                                            if (goDate is double) goDate = DateTime.FromOADate((double)goDate);
+                                            if (goDate is DateTime) goDate = ((DateTime)goDate).ToString(format, CultureInfo.InvariantCulture);
 
-                                            //checking date format
-                                            if (DateTime.TryParseExact(excelWorksheet.Cells[row, col].Value.ToString().Substring(0, 10), format, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateValue))
+                                            //checking date format; a one-digit day or month is taken too
+                                            if (DateTime.TryParseExact(goDate.ToString().Trim().Split(' ')[0], new[] { format, "d/M/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateValue))
                                             {
-
+                                                // The import below reads the date back as dd/MM/yyyy text.
+                                                excelWorksheet.Cells[row, col].Value = dateValue.ToString(format, CultureInfo.InvariantCulture);
                                             }
                                             else
                                             {
@@ -293,9 +298,11 @@ namespace evberex
                                         if (col == 8)
                                         {                                           
 
-                                            if (double.TryParse(excelWorksheet.Cells[row, col].Value.ToString(), out double dValue))
+                                            if (double.TryParse(excelWorksheet.Cells[row, col].Value.ToString(), out double dValue) && !double.IsNaN(dValue) && !double.IsInfinity(dValue))
                                             {
-
+                                                // The insert below takes the amount as it stands, so it is written back
+                                                // as a plain number.
+                                                excelWorksheet.Cells[row, col].Value = dValue.ToString(CultureInfo.InvariantCulture);
                                             }
                                             else
                                             {
@@ -316,7 +323,7 @@ namespace evberex
                                     string str_district = "", str_ulbcode = "", str_annexslno = "";
 
 
-                                    var ulb1 = ulbdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim() + "'");
+                                    var ulb1 = ulbdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim().Replace("'", "''") + "'");
                                     if (ulb1 == null || ulb1.Length == 0)
                                     {
                                         ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Invalid ulb')", true);
@@ -331,7 +338,7 @@ namespace evberex
 
                                     if (excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "DU" || excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "ID")
                                     {
-                                        var annex1 = annexdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim() + "' and fy='" + excelWorksheet.Cells[row, 3].Value.ToString().Trim() + "' and annexured_id='" + excelWorksheet.Cells[row, 4].Value.ToString().Trim() + "'");
+                                        var annex1 = annexdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim().Replace("'", "''") + "' and fy='" + excelWorksheet.Cells[row, 3].Value.ToString().Trim().Replace("'", "''") + "' and annexured_id='" + excelWorksheet.Cells[row, 4].Value.ToString().Trim().Replace("'", "''") + "'");
                                         if (annex1 == null || annex1.Length == 0)
                                         {
                                             ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Invalid fy or annexure id')", true);
@@ -358,7 +365,7 @@ namespace evberex
 
                                     if (excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "DU" || excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "ID")
                                     {
-                                        var receipt1 = receiptdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim() + "' and component_nm='" + excelWorksheet.Cells[row, 2].Value.ToString().Trim() + "' and fy='" + excelWorksheet.Cells[row, 3].Value.ToString().Trim() + "' and annexured_id='" + excelWorksheet.Cells[row, 4].Value.ToString().Trim() + "' and go_type='" + excelWorksheet.Cells[row, 5].Value.ToString().Trim() + "' and go_no='" + excelWorksheet.Cells[row, 6].Value.ToString().Trim() + "'");
+                                        var receipt1 = receiptdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim().Replace("'", "''") + "' and component_nm='" + excelWorksheet.Cells[row, 2].Value.ToString().Trim().Replace("'", "''") + "' and fy='" + excelWorksheet.Cells[row, 3].Value.ToString().Trim().Replace("'", "''") + "' and annexured_id='" + excelWorksheet.Cells[row, 4].Value.ToString().Trim().Replace("'", "''") + "' and go_type='" + excelWorksheet.Cells[row, 5].Value.ToString().Trim().Replace("'", "''") + "' and go_no='" + excelWorksheet.Cells[row, 6].Value.ToString().Trim().Replace("'", "''") + "'");
                                         if (receipt1.Length > 0)
                                         {
                                             ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('data already exist')", true);
@@ -371,7 +378,7 @@ namespace evberex
                                     {
                                         if (excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "Geo Tagging" || excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "PB" || excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "Training" || excelWorksheet.Cells[row, 2].Value.ToString().Trim() == "IEC")
                                         {
-                                            var receipt1 = receiptdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim() + "' and component_nm='" + excelWorksheet.Cells[row, 2].Value.ToString().Trim() + "' and go_type='" + excelWorksheet.Cells[row, 5].Value.ToString().Trim() + "' and go_no='" + excelWorksheet.Cells[row, 6].Value.ToString().Trim() + "'");
+                                            var receipt1 = receiptdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim().Replace("'", "''") + "' and component_nm='" + excelWorksheet.Cells[row, 2].Value.ToString().Trim().Replace("'", "''") + "' and go_type='" + excelWorksheet.Cells[row, 5].Value.ToString().Trim().Replace("'", "''") + "' and go_no='" + excelWorksheet.Cells[row, 6].Value.ToString().Trim().Replace("'", "''") + "'");
                                             if (receipt1.Length > 0)
                                             {
                                                 ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('data already exist')", true);
@@ -390,7 +397,7 @@ namespace evberex
                                     string str_district = "", str_ulbcode = "", str_annexslno = "";
 
 
-                                    var ulb1 = ulbdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim() + "'");
+                                    var ulb1 = ulbdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim().Replace("'", "''") + "'");
                                     if (ulb1 == null || ulb1.Length == 0)
                                     {
                                         ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Invalid ulb')", true);
@@ -405,7 +412,7 @@ namespace evberex
 
 
 
-                                    var annex1 = annexdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim() + "' and fy='" + excelWorksheet.Cells[row, 3].Value.ToString().Trim() + "' and annexured_id='" + excelWorksheet.Cells[row, 4].Value.ToString().Trim() + "'");
+                                    var annex1 = annexdt.Select("ulb_name='" + excelWorksheet.Cells[row, 1].Value.ToString().Trim().Replace("'", "''") + "' and fy='" + excelWorksheet.Cells[row, 3].Value.ToString().Trim().Replace("'", "''") + "' and annexured_id='" + excelWorksheet.Cells[row, 4].Value.ToString().Trim().Replace("'", "''") + "'");
                                     if (annex1 != null && annex1.Length > 0)
                                     {
                                         str_annexslno = annex1[0]["slno"].ToString().Trim();
@@ -413,9 +420,13 @@ namespace evberex
 
 
                                     int rtn = SaveRowToDatabase(excelWorksheet, row, str_district, str_ulbcode, str_annexslno);
-                                    imported += rtn;
+                                    if (rtn > 0) imported += rtn; else strNotImported += " " + row;
                                 }
-                                if (imported > 0)
+                                if (strNotImported != "")
+                                {
+                                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertNotImported", "alert('" + imported + " row(s) imported, row(s) not imported:" + strNotImported + "')", true);
+                                }
+                                else if (imported > 0)
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Data imported successfully')", true);
                                     excelPackage.Dispose();
@@ -438,6 +449,7 @@ namespace evberex
             }
             catch (Exception ex)
             {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Upload failed')", true);
                 clsLogWriter.writeEx(ex, this);
             }
         }
@@ -449,12 +461,12 @@ namespace evberex
                 DataTable existing_dt = null;
                 if (ws.Cells[row, 2].Value.ToString().Trim() == "DU" || ws.Cells[row, 2].Value.ToString().Trim() == "ID")
                 {
-                    string strExistingData = "select * from receipt_details where ulb_name='" + MySqlHelper.EscapeString(ws.Cells[row, 1].Value.ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString(ws.Cells[row, 2].Value.ToString().Trim()) + "' and fy='" + MySqlHelper.EscapeString(ws.Cells[row, 3].Value.ToString().Trim()) + "' and annexured_id='" + MySqlHelper.EscapeString(ws.Cells[row, 4].Value.ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString(ws.Cells[row, 6].Value.ToString().Trim()) + "' or go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(ws.Cells[row, 7].Value.ToString().Trim())) + "')";
+                    string strExistingData = "select * from receipt_details where ulb_name='" + MySqlHelper.EscapeString(ws.Cells[row, 1].Value.ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString(ws.Cells[row, 2].Value.ToString().Trim()) + "' and fy='" + MySqlHelper.EscapeString(ws.Cells[row, 3].Value.ToString().Trim()) + "' and annexured_id='" + MySqlHelper.EscapeString(ws.Cells[row, 4].Value.ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString(ws.Cells[row, 6].Value.ToString().Trim()) + "' and go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(ws.Cells[row, 7].Value.ToString().Trim())) + "')";
                     existing_dt = objDataTransaction.SelectDataTable(strExistingData);
                 }
                 else
                 {
-                    string strExistingData = "select * from receipt_details where ulb_name='" + MySqlHelper.EscapeString(ws.Cells[row, 1].Value.ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString(ws.Cells[row, 2].Value.ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString(ws.Cells[row, 6].Value.ToString().Trim()) + "' or go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(ws.Cells[row, 7].Value.ToString().Trim())) + "')";
+                    string strExistingData = "select * from receipt_details where ulb_name='" + MySqlHelper.EscapeString(ws.Cells[row, 1].Value.ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString(ws.Cells[row, 2].Value.ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString(ws.Cells[row, 6].Value.ToString().Trim()) + "' and go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(ws.Cells[row, 7].Value.ToString().Trim())) + "')";
                     existing_dt = objDataTransaction.SelectDataTable(strExistingData);
                 }
                 if (existing_dt.Rows.Count > 0)

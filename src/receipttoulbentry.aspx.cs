@@ -133,20 +133,20 @@ namespace evberex
             try
             {
                 DataTable dt;
-                if (Session["name"].ToString() == "Administrator")
+                ddlFY.Items.Clear();
+                if (Session["role"].ToString() == "Administrator")
                 {
                     dt = objDataTransaction.SelectDataTable("select distinct fy,slno from annexure_master where ulb_name='" + ddlULB.SelectedItem.ToString().Trim() + "' order by fy");
                 }
                 else
                 {
-                    dt = null;
+                    dt = objDataTransaction.SelectDataTable("select distinct fy,slno from annexure_master where ulb_name=@ulb_name order by fy", new MySqlParameter("@ulb_name", Session["name"].ToString().Trim()));
                 }
                 if (dt.Rows.Count > 0)
                 {
                     List<ListItem> countries = new List<ListItem>();
                     if (dt.Rows.Count > 0)
                     {
-                        ddlFY.Items.Clear();
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
                             countries.Add(new ListItem(dt.Rows[i]["fy"].ToString(), dt.Rows[i]["slno"].ToString()));
@@ -168,20 +168,20 @@ namespace evberex
             try
             {
                 DataTable dt;
-                if (Session["name"].ToString() == "Administrator")
+                ddlannexureid.Items.Clear();
+                if (Session["role"].ToString() == "Administrator")
                 {
                     dt = objDataTransaction.SelectDataTable("select distinct annexured_id,slno from annexure_master where ulb_name='" + ddlULB.SelectedItem.ToString().Trim() + "' and fy='" + ddlFY.SelectedItem.Text.Trim() + "' order by annexured_id");
                 }
                 else
                 {
-                    dt = null;
+                    dt = objDataTransaction.SelectDataTable("select distinct annexured_id,slno from annexure_master where ulb_name=@ulb_name and fy=@fy order by annexured_id", new MySqlParameter("@ulb_name", Session["name"].ToString().Trim()), new MySqlParameter("@fy", ddlFY.SelectedItem.Text.Trim()));
                 }
                 if (dt.Rows.Count > 0)
                 {
                     List<ListItem> countries = new List<ListItem>();
                     if (dt.Rows.Count > 0)
                     {
-                        ddlannexureid.Items.Clear();
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
                             countries.Add(new ListItem(dt.Rows[i]["annexured_id"].ToString(), dt.Rows[i]["slno"].ToString()));
@@ -229,7 +229,7 @@ namespace evberex
             try
             {
                 ddlULB.Enabled = true;
-                if (Session["name"].ToString() == "Administrator")
+                if (Session["role"].ToString() == "Administrator")
                 {
                 }
                 else
@@ -237,6 +237,9 @@ namespace evberex
                     System.Data.DataTable dt = objDataTransaction.SelectDataTable("select * from ulb_master where ulb_name='" + Session["name"].ToString().Trim() + "'");
                     if (dt.Rows.Count > 0)
                     {
+                        // The ULB is listed only under its own district.
+                        ddlDistrict.SelectedValue = dt.Rows[0]["district"].ToString();
+                        LoadULB();
                         ListItem selectedListItem = ddlULB.Items.FindByText(dt.Rows[0]["ulb_name"].ToString().Trim());
                         if (selectedListItem != null)
                         {
@@ -244,6 +247,7 @@ namespace evberex
                             selectedListItem.Selected = true;
                         }
                         ddlULB.Enabled = false;
+                        ddlDistrict.Enabled = false;
                     }
                 }
             }
@@ -422,13 +426,13 @@ namespace evberex
                 if (ddlComponent.SelectedItem.Text.Trim() == "DU" || ddlComponent.SelectedItem.Text.Trim() == "ID")
                 {
                     string strsql = "select * from receipt_details where ulb_code=" + ddlULB.SelectedValue.ToString().Trim() + " " +
-                        "and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and annexured_id='" + ddlannexureid.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' or go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(txtGOdate.Text)) + "')";
+                        "and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and annexured_id='" + ddlannexureid.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' and go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(txtGOdate.Text)) + "')";
                     dt = objDataTransaction.SelectDataTable(strsql);
                 }
                 else
                 {
                     string strsql = "select * from receipt_details where ulb_code=" + ddlULB.SelectedValue.ToString().Trim() + " " +
-                        "and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' or go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(txtGOdate.Text)) + "')";
+                        "and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' and go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd(txtGOdate.Text)) + "')";
                     dt = objDataTransaction.SelectDataTable(strsql);
                 }
                 if (dt.Rows.Count > 0)
@@ -509,6 +513,7 @@ namespace evberex
             }
             catch (Exception ex)
             {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record not saved')", true);
                 clsLogWriter.writeEx(ex, this);
             }
             txtGOamt.Text = "0";

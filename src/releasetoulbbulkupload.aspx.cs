@@ -129,6 +129,7 @@ namespace evberex
             try
             {
                 int intFlag = 0;
+                string strNotImported = "";
 
                 if (FileUploadDocument.HasFile == true)
                 {
@@ -147,7 +148,7 @@ namespace evberex
                             string savepath = strTimeFileCreate.ToString();
                             savepath = savepath.Replace(" ", "_");
                             savepath = savepath.Replace(":", "_");
-                            savepath = savepath.Replace("-", "_");
+                            savepath = savepath.Replace("-", "_") + "_" + Guid.NewGuid().ToString("N");
 
                             myFile.SaveAs(Server.MapPath("~/uploadfile") + "\\" + savepath + ".xlsx");
                             FileInfo objFileInfo = new FileInfo(Server.MapPath("~/uploadfile") + "\\" + savepath + ".xlsx");
@@ -172,49 +173,49 @@ namespace evberex
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 1].Value).ToString().Trim() != "ulb")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 1].Value).Trim() != "ulb")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 2].Value).ToString().Trim() != "component")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 2].Value).Trim() != "component")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 3].Value).ToString().Trim() != "fy")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 3].Value).Trim() != "fy")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 4].Value).ToString().Trim() != "annexure id")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 4].Value).Trim() != "annexure id")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 5].Value).ToString().Trim() != "go type")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 5].Value).Trim() != "go type")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 6].Value).ToString().Trim() != "go no")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 6].Value).Trim() != "go no")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 7].Value).ToString().Trim() != "go date")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 7].Value).Trim() != "go date")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
                                     return;
                                 }
-                                if ((objExcelworksheet.Cells[1, 8].Value).ToString().Trim() != "go amount")
+                                if (Convert.ToString(objExcelworksheet.Cells[1, 8].Value).Trim() != "go amount")
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Header mismatch')", true);
                                     excelPackage.Dispose();
@@ -238,7 +239,7 @@ namespace evberex
                                 {
                                     for (int x = 1; x <= k; x++)
                                     {
-                                        if (string.IsNullOrEmpty((objExcelworksheet.Cells[l, x].Value).ToString()) == true)
+                                        if (string.IsNullOrEmpty(Convert.ToString(objExcelworksheet.Cells[l, x].Value)) == true)
                                         {
                                             ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Blank or Empty Cell')", true);
                                             excelPackage.Dispose();
@@ -248,10 +249,15 @@ namespace evberex
                                             if (x == 7) // Date
                                         {
                                             string format = "dd/MM/yyyy";
+                                            object goDate = objExcelworksheet.Cells[l, x].Value;
+                                            if (goDate is double) goDate = DateTime.FromOADate((double)goDate);
+                                            if (goDate is DateTime) goDate = ((DateTime)goDate).ToString(format, System.Globalization.CultureInfo.InvariantCulture);
 
-                                            if (DateTime.TryParseExact((objExcelworksheet.Cells[l, x].Value).ToString().Substring(0, 10), format, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out _))
+                                            // a one-digit day or month is taken too
+                                            if (DateTime.TryParseExact(goDate.ToString().Trim().Split(' ')[0], new[] { format, "d/M/yyyy" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime dateValue))
                                             {
-                                                // pass
+                                                // pass; the import below reads the date back as dd/MM/yyyy text
+                                                objExcelworksheet.Cells[l, x].Value = dateValue.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
                                             }
                                             else
                                             {
@@ -263,9 +269,11 @@ namespace evberex
                                         else
                                             if (x == 8) // numeric
                                         {
-                                            if (double.TryParse((objExcelworksheet.Cells[l, x].Value).ToString(), out _) == true)
+                                            if (double.TryParse((objExcelworksheet.Cells[l, x].Value).ToString(), out double dValue) == true && !double.IsNaN(dValue) && !double.IsInfinity(dValue))
                                             {
-                                                // pass
+                                                // pass; the insert below takes the amount as it stands, so it is
+                                                // written back as a plain number
+                                                objExcelworksheet.Cells[l, x].Value = dValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
                                             }
                                             else if (int.TryParse((objExcelworksheet.Cells[l, x].Value).ToString(), out int value) == true)
                                             {
@@ -283,7 +291,7 @@ namespace evberex
                                     string stringulbcode = "";
                                     string stringannexslno = "";
 
-                                    DataRow[] distrowmaster = dtulll_master.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim() + "'");
+                                    DataRow[] distrowmaster = dtulll_master.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim().Replace("'", "''") + "'");
                                     if (distrowmaster == null || distrowmaster.Length == 0)
                                     {
                                         ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Invalid ulb')", true);
@@ -299,7 +307,7 @@ namespace evberex
 
                                     if ((objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "DU" || (objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "ID")
                                     {
-                                        DataRow[] foundRows = dtanexmaster.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim() + "' and fy='" + (objExcelworksheet.Cells[l, 3].Value).ToString().Trim() + "' and annexured_id='" + (objExcelworksheet.Cells[l, 4].Value).ToString().Trim() + "'");
+                                        DataRow[] foundRows = dtanexmaster.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim().Replace("'", "''") + "' and fy='" + (objExcelworksheet.Cells[l, 3].Value).ToString().Trim().Replace("'", "''") + "' and annexured_id='" + (objExcelworksheet.Cells[l, 4].Value).ToString().Trim().Replace("'", "''") + "'");
                                         if (foundRows == null || foundRows.Length == 0)
                                         {
                                             ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Invalid fy or annexure id')", true);
@@ -322,7 +330,7 @@ namespace evberex
 
                                     if ((objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "DU" || (objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "ID")
                                     {
-                                        DataRow[] foundRows = dtreleasedetails.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim() + "' and component_nm='" + (objExcelworksheet.Cells[l, 2].Value).ToString().Trim() + "' and fy='" + (objExcelworksheet.Cells[l, 3].Value).ToString().Trim() + "' and annexured_id='" + (objExcelworksheet.Cells[l, 4].Value).ToString().Trim() + "' and go_type='" + (objExcelworksheet.Cells[l, 5].Value).ToString().Trim() + "' and go_no='" + (objExcelworksheet.Cells[l, 6].Value).ToString().Trim() + "'");
+                                        DataRow[] foundRows = dtreleasedetails.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim().Replace("'", "''") + "' and component_nm='" + (objExcelworksheet.Cells[l, 2].Value).ToString().Trim().Replace("'", "''") + "' and fy='" + (objExcelworksheet.Cells[l, 3].Value).ToString().Trim().Replace("'", "''") + "' and annexured_id='" + (objExcelworksheet.Cells[l, 4].Value).ToString().Trim().Replace("'", "''") + "' and go_type='" + (objExcelworksheet.Cells[l, 5].Value).ToString().Trim().Replace("'", "''") + "' and go_no='" + (objExcelworksheet.Cells[l, 6].Value).ToString().Trim().Replace("'", "''") + "'");
                                         if (foundRows.Length > 0)
                                         {
                                             ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('data already exist')", true);
@@ -333,7 +341,7 @@ namespace evberex
                                     else 
                                     if ((objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "Geo Tagging" || (objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "PB" || (objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "Training" || (objExcelworksheet.Cells[l, 2].Value).ToString().Trim() == "IEC")
                                     {
-                                        DataRow[] foundRows = dtreleasedetails.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim() + "' and component_nm='" + (objExcelworksheet.Cells[l, 2].Value).ToString().Trim() + "' and go_type='" + (objExcelworksheet.Cells[l, 5].Value).ToString().Trim() + "' and go_no='" + (objExcelworksheet.Cells[l, 6].Value).ToString().Trim() + "'");
+                                        DataRow[] foundRows = dtreleasedetails.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim().Replace("'", "''") + "' and component_nm='" + (objExcelworksheet.Cells[l, 2].Value).ToString().Trim().Replace("'", "''") + "' and go_type='" + (objExcelworksheet.Cells[l, 5].Value).ToString().Trim().Replace("'", "''") + "' and go_no='" + (objExcelworksheet.Cells[l, 6].Value).ToString().Trim().Replace("'", "''") + "'");
                                         if (foundRows.Length > 0)
                                         {
                                             ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('data already exist')", true);
@@ -353,7 +361,7 @@ namespace evberex
                                     string stringannexslno ="";
 
 
-                                    DataRow[] distrowmaster = dtulll_master.Select("ulb_name='" + (objExcelworksheet.Cells[l1, 1].Value).ToString().Trim() + "'");
+                                    DataRow[] distrowmaster = dtulll_master.Select("ulb_name='" + (objExcelworksheet.Cells[l1, 1].Value).ToString().Trim().Replace("'", "''") + "'");
                                     if (distrowmaster == null || distrowmaster.Length == 0)
                                     {
                                         ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Invalid ulb')", true);
@@ -367,7 +375,7 @@ namespace evberex
 
                                     }
 
-                                    DataRow[] foundRows = dtanexmaster.Select("ulb_name='" + (objExcelworksheet.Cells[l1, 1].Value).ToString().Trim() + "' and fy='" + (objExcelworksheet.Cells[l1, 3].Value).ToString().Trim() + "' and annexured_id='" + (objExcelworksheet.Cells[l1, 4].Value).ToString().Trim() + "'");
+                                    DataRow[] foundRows = dtanexmaster.Select("ulb_name='" + (objExcelworksheet.Cells[l1, 1].Value).ToString().Trim().Replace("'", "''") + "' and fy='" + (objExcelworksheet.Cells[l1, 3].Value).ToString().Trim().Replace("'", "''") + "' and annexured_id='" + (objExcelworksheet.Cells[l1, 4].Value).ToString().Trim().Replace("'", "''") + "'");
                                     if (foundRows != null && foundRows.Length > 0)
                                     {
                                         stringannexslno = foundRows[0]["slno"].ToString().Trim();
@@ -375,12 +383,16 @@ namespace evberex
 
                                     //insert row start
                                     int m = SaveRowToDatabase(objExcelworksheet, l1, stringdistrict, stringulbcode, stringannexslno);
-                                    intFlag = intFlag + m;
+                                    if (m > 0) intFlag = intFlag + m; else strNotImported += " " + l1;
 
 
                                     //insert row end
                                 }
-                                if (intFlag > 0)
+                                if (strNotImported != "")
+                                {
+                                    ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertNotImported", "alert('" + intFlag + " row(s) imported, row(s) not imported:" + strNotImported + "')", true);
+                                }
+                                else if (intFlag > 0)
                                 {
                                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Data imported successfully')", true);
 
@@ -404,6 +416,7 @@ namespace evberex
             }
             catch (Exception ex)
             {
+                ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Upload failed')", true);
                 clsLogWriter.writeEx(ex, this);
             }
         }
@@ -417,12 +430,12 @@ namespace evberex
 
                 if ((ws.Cells[row, 2].Value).ToString().Trim() == "DU" || (ws.Cells[row, 2].Value).ToString().Trim() == "ID")
                 {
-                    string strQry = "select * from release_details where ulb_name='" + MySqlHelper.EscapeString((ws.Cells[row, 1].Value).ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString((ws.Cells[row, 2].Value).ToString().Trim()) + "' and fy='" + MySqlHelper.EscapeString((ws.Cells[row, 3].Value).ToString().Trim()) + "' and annexured_id='" + MySqlHelper.EscapeString((ws.Cells[row, 4].Value).ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString((ws.Cells[row, 6].Value).ToString().Trim()) + "' or go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd((ws.Cells[row, 7].Value).ToString().Trim())) + "')";
+                    string strQry = "select * from release_details where ulb_name='" + MySqlHelper.EscapeString((ws.Cells[row, 1].Value).ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString((ws.Cells[row, 2].Value).ToString().Trim()) + "' and fy='" + MySqlHelper.EscapeString((ws.Cells[row, 3].Value).ToString().Trim()) + "' and annexured_id='" + MySqlHelper.EscapeString((ws.Cells[row, 4].Value).ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString((ws.Cells[row, 6].Value).ToString().Trim()) + "' and go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd((ws.Cells[row, 7].Value).ToString().Trim())) + "')";
                     dtrelease = objDataTransaction.SelectDataTable(strQry);
                 }
                 else
                 {
-                    string strQry = "select * from release_details where ulb_name='" + MySqlHelper.EscapeString((ws.Cells[row, 1].Value).ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString((ws.Cells[row, 2].Value).ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString((ws.Cells[row, 6].Value).ToString().Trim()) + "' or go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd((ws.Cells[row, 7].Value).ToString().Trim())) + "')";
+                    string strQry = "select * from release_details where ulb_name='" + MySqlHelper.EscapeString((ws.Cells[row, 1].Value).ToString().Trim()) + "' and component_nm='" + MySqlHelper.EscapeString((ws.Cells[row, 2].Value).ToString().Trim()) + "' and (go_no='" + MySqlHelper.EscapeString((ws.Cells[row, 6].Value).ToString().Trim()) + "' and go_date='" + MySqlHelper.EscapeString(clsContant.convDate_yyymmdd((ws.Cells[row, 7].Value).ToString().Trim())) + "')";
                     dtrelease = objDataTransaction.SelectDataTable(strQry);
                 }
                 if (dtrelease.Rows.Count > 0)

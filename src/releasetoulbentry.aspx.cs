@@ -6,6 +6,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using MySql.Data.MySqlClient;
 
 namespace evberex
 {
@@ -131,20 +132,20 @@ namespace evberex
             try
             {
                 DataTable dt;
-                if (Session["name"].ToString() == "Administrator")
+                ddlFY.Items.Clear();
+                if (Session["role"].ToString() == "Administrator")
                 {
                     dt = objDataTransaction.SelectDataTable("select distinct fy,slno from annexure_master where ulb_name='" + ddlULB.SelectedItem.ToString().Trim() + "' order by fy");
                 }
                 else
                 {
-                    dt = null;
+                    dt = objDataTransaction.SelectDataTable("select distinct fy,slno from annexure_master where ulb_name=@ulb_name order by fy", new MySqlParameter("@ulb_name", Session["name"].ToString().Trim()));
                 }
                 if (dt.Rows.Count > 0)
                 {
                     List<ListItem> items = new List<ListItem>();
                     if (dt.Rows.Count > 0)
                     {
-                        ddlFY.Items.Clear();
 
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
@@ -170,20 +171,20 @@ namespace evberex
             try
             {
                 DataTable dt;
-                if (Session["name"].ToString() == "Administrator")
+                ddlannexureid.Items.Clear();
+                if (Session["role"].ToString() == "Administrator")
                 {
                     dt = objDataTransaction.SelectDataTable("select distinct annexured_id,slno from annexure_master where ulb_name='" + ddlULB.SelectedItem.ToString().Trim() + "' and fy='" + ddlFY.SelectedItem.Text.Trim() + "' order by annexured_id");
                 }
                 else
                 {
-                    dt = null;
+                    dt = objDataTransaction.SelectDataTable("select distinct annexured_id,slno from annexure_master where ulb_name=@ulb_name and fy=@fy order by annexured_id", new MySqlParameter("@ulb_name", Session["name"].ToString().Trim()), new MySqlParameter("@fy", ddlFY.SelectedItem.Text.Trim()));
                 }
                 if (dt.Rows.Count > 0)
                 {
                     List<ListItem> items = new List<ListItem>();
                     if (dt.Rows.Count > 0)
                     {
-                        ddlannexureid.Items.Clear();
 
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
@@ -234,13 +235,16 @@ namespace evberex
             try
             {
                 ddlULB.Enabled = true;
-                if (Session["name"].ToString() == "Administrator")
+                if (Session["role"].ToString() == "Administrator")
                 {
                     return;
                 }
                 DataTable dt = objDataTransaction.SelectDataTable("select * from ulb_master where ulb_name='" + Session["name"].ToString().Trim() + "'");
                 if (dt.Rows.Count > 0)
                 {
+                    // The ULB is listed only under its own district.
+                    ddlDistrict.SelectedValue = dt.Rows[0]["district"].ToString();
+                    LoadULB();
                     ListItem item = ddlULB.Items.FindByText(dt.Rows[0]["ulb_name"].ToString().Trim());
                     if (item != null)
                     {
@@ -248,6 +252,7 @@ namespace evberex
                         item.Selected = true;
                     }
                     ddlULB.Enabled = false;
+                    ddlDistrict.Enabled = false;
                 }
             }
             catch (Exception ex)
@@ -434,12 +439,12 @@ namespace evberex
                 DataTable dt = null;
                 if ((ddlComponent.SelectedItem.Text.Trim() == "DU") || (ddlComponent.SelectedItem.Text.Trim() == "ID"))
                 {
-                    string Querry = "select * from release_details where ulb_code=" + ddlULB.SelectedValue.ToString().Trim() + " and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and annexured_id='" + ddlannexureid.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' or go_date='" + clsContant.convDate_yyymmdd(txtGOdate.Text) + "')";
+                    string Querry = "select * from release_details where ulb_code=" + ddlULB.SelectedValue.ToString().Trim() + " and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and annexured_id='" + ddlannexureid.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' and go_date='" + clsContant.convDate_yyymmdd(txtGOdate.Text) + "')";
                     dt = objDataTransaction.SelectDataTable(Querry);
                 }
                 else
                 {
-                    string Querry = "select * from release_details where ulb_code=" + ddlULB.SelectedValue.ToString().Trim() + " and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' or go_date='" + clsContant.convDate_yyymmdd(txtGOdate.Text) + "')";
+                    string Querry = "select * from release_details where ulb_code=" + ddlULB.SelectedValue.ToString().Trim() + " and component_nm='" + ddlComponent.SelectedItem.Text.Trim() + "' and (go_no='" + txtGONo.Text.Trim() + "' and go_date='" + clsContant.convDate_yyymmdd(txtGOdate.Text) + "')";
                     dt = objDataTransaction.SelectDataTable(Querry);
                 }
                 if (dt.Rows.Count > 0)
@@ -519,6 +524,7 @@ namespace evberex
             }
             catch (Exception ex)
             {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record not saved')", true);
                 clsLogWriter.writeEx(ex, this);
             }
             txtGOamt.Text = "0";

@@ -130,10 +130,9 @@ namespace evberex
                 lblAllULB.Visible = false;
                 chkAllULB.Visible = false;
 
-                // This compares the user's name, not the role, with "Administrator"; only a user
-                // whose name is literally that sees the all-ULB checkbox. Everyone else is pinned
+                // Every Administrator-role user sees the all-ULB checkbox. Everyone else is pinned
                 // to the ULB whose name equals their login name.
-                if (Session["name"].ToString() == "Administrator")
+                if (Session["role"].ToString() == "Administrator")
                 {
                     lblAllULB.Visible = true;
                     chkAllULB.Visible = true;
@@ -518,12 +517,17 @@ namespace evberex
                 // through a file URI rather than over HTTP. The bytes are sent back with a PDF
                 // content type whatever the stored file's actual type is.
                 byte[] buffer = client.DownloadData(image);
+                client.Dispose();
                 if (buffer != null)
                 {
+                    Response.Clear();
                     Response.ContentType = "application/pdf";
                     Response.AddHeader("content-length", buffer.Length.ToString());
                     Response.BinaryWrite(buffer);
-
+                    // As for the download above: only the file's bytes reach the client.
+                    Response.Flush();
+                    Response.SuppressContent = true;
+                    Response.End();
                 }
 
             }
@@ -670,11 +674,11 @@ namespace evberex
                                 {
                                     ws.Cells[intRow, intCol].Value = clsContant.convertDate(dtExelData.Rows[i][j].ToString());
                                 }
-                                else if (dtExelData.Columns[j].DataType.Name.ToString() == "Integer")
+                                else if (dtExelData.Columns[j].DataType.Name.ToString() == "Int32" || dtExelData.Columns[j].DataType.Name.ToString() == "Int64")
                                 {
-                                    ws.Cells[intRow, intCol].Value = int.Parse(dtExelData.Rows[i][j].ToString());
+                                    ws.Cells[intRow, intCol].Value = long.Parse(dtExelData.Rows[i][j].ToString());
                                 }
-                                else if (dtExelData.Columns[j].DataType.Name.ToString() == "Double")
+                                else if (dtExelData.Columns[j].DataType.Name.ToString() == "Double" || dtExelData.Columns[j].DataType.Name.ToString() == "Decimal")
                                 {
                                     ws.Cells[intRow, intCol].Value = double.Parse(dtExelData.Rows[i][j].ToString());
                                 }
@@ -730,7 +734,7 @@ namespace evberex
                     Response.Clear();
                     // The selected ULB's name is used as the file name prefix even when all ULBs
                     // were exported.
-                    Response.AddHeader("content-disposition", "attachment;  filename=" + ddlULB.SelectedItem.Text + "_GOs receivey by ALLAREL Report.xlsx");
+                    Response.AddHeader("content-disposition", "attachment;  filename=\"" + ddlULB.SelectedItem.Text + "_GOs receivey by ALLAREL Report.xlsx\"");
                     Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                     Response.BinaryWrite(pck.GetAsByteArray());
                     // Flush and SuppressContent let only the workbook bytes reach the client; End

@@ -116,7 +116,7 @@ namespace evberex
                 lblAllULB.Visible = false;
                 chkAllULB.Visible = false;
 
-                if (Session["name"].ToString() == "Administrator")
+                if (Session["role"].ToString() == "Administrator")
                 {
                     lblAllULB.Visible = true;
                     chkAllULB.Visible = true;
@@ -456,12 +456,18 @@ namespace evberex
                 string fileName = strImgNm;
                 System.Net.WebClient client = new System.Net.WebClient();
                 Byte[] buffer = client.DownloadData(fileName);
+                client.Dispose();
 
                 if (buffer != null)
                 {
+                    Response.Clear();
                     Response.ContentType = "application/pdf";
                     Response.AddHeader("content-length", buffer.Length.ToString());
                     Response.BinaryWrite(buffer);
+                    // As for the download above: only the file's bytes reach the client.
+                    Response.Flush();
+                    Response.SuppressContent = true;
+                    Response.End();
                 }
 
             }
@@ -594,11 +600,11 @@ namespace evberex
                                 {
                                     workSheet.Cells[row, col].Value = clsContant.convertDate(dtExelData.Rows[j][d].ToString());
                                 }
-                                else if (dtExelData.Columns[d].DataType.Name.ToString() == "Integer")
+                                else if (dtExelData.Columns[d].DataType.Name.ToString() == "Int32" || dtExelData.Columns[d].DataType.Name.ToString() == "Int64")
                                 {
-                                    workSheet.Cells[row, col].Value = int.Parse(dtExelData.Rows[j][d].ToString());
+                                    workSheet.Cells[row, col].Value = long.Parse(dtExelData.Rows[j][d].ToString());
                                 }
-                                else if (dtExelData.Columns[d].DataType.Name.ToString() == "Double")
+                                else if (dtExelData.Columns[d].DataType.Name.ToString() == "Double" || dtExelData.Columns[d].DataType.Name.ToString() == "Decimal")
                                 {
                                     workSheet.Cells[row, col].Value = double.Parse(dtExelData.Rows[j][d].ToString());
                                 }
@@ -646,7 +652,7 @@ namespace evberex
                 workSheet.Protection.IsProtected = false;
                 workSheet.Protection.AllowSelectLockedCells = false;
                 Response.Clear();
-                Response.AddHeader("content-disposition", "attachment;  filename=" +ddlULB.SelectedItem.Text+ "_GOs released to ULB Report.xlsx");
+                Response.AddHeader("content-disposition", "attachment;  filename=\"" +ddlULB.SelectedItem.Text+ "_GOs released to ULB Report.xlsx\"");
                 Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                 Response.BinaryWrite(excel.GetAsByteArray());
                 Response.Flush();

@@ -30,7 +30,7 @@ namespace evberex.Tests
 
         private static int dayCounter = new Random().Next(0, 2000);
 
-        /// <summary>A GO date no other GO of this run has: the pages refuse a second GO of the same date.</summary>
+        /// <summary>A GO date no other GO of this run has.</summary>
         private static DateTime NewDate() => new DateTime(2015, 1, 1).AddDays(Interlocked.Increment(ref dayCounter));
         private static string NewGoNo() => "GO" + Guid.NewGuid().ToString("N").Substring(0, 10);
         private static string Day(DateTime date) => date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
@@ -74,6 +74,8 @@ namespace evberex.Tests
             Assert.Equal(new[] { "Record saved Successfully" }, browser.Alerts);
             await SaveEntry(browser, goNo, date, "1500");
             Assert.Equal(new[] { "Record already exist" }, browser.Alerts);
+            await SaveEntry(browser, NewGoNo(), date, "1500");
+            Assert.Equal(new[] { "Record saved Successfully" }, browser.Alerts);
 
             string row = RowOf(await ShowReport(browser, screens, "201"), goNo);
             Assert.Contains(">Sitapur Municipality<", row);
@@ -94,6 +96,37 @@ namespace evberex.Tests
             Assert.Equal(new[] { "Record saved Successfully" }, browser.Alerts);
             string row = RowOf(await ShowReport(browser, screens, "101"), goNo);
             Assert.Contains(">Training</td><td></td><td></td><td>", row);
+        }
+
+        [Theory]
+        [MemberData(nameof(Both))]
+        public async Task Entry_by_a_ULB_account_is_locked_to_its_own_ULB_in_another_district(Screens screens)
+        {
+            Browser browser = await Browser.SignIn("sitapur", "sitapur@123");
+            await browser.Get(screens.Entry);
+            Assert.Matches(@"<select[^>]*ddlULB""[^>]*disabled=""disabled""", browser.Html);
+            Assert.Equal("Sitapur Municipality", browser.Options("ddlULB"));
+            Assert.Equal("2024-2025", browser.Options("ddlFY"));
+            Assert.Equal("ANX-SM-01", browser.Options("ddlannexureid"));
+            string goNo = NewGoNo();
+            await SaveEntry(browser, goNo, NewDate(), "250");
+            Assert.Equal(new[] { "Record saved Successfully" }, browser.Alerts);
+            await browser.Get(screens.Report);
+            await browser.Click("btnShow");
+            Assert.Contains(">Sitapur Municipality</td><td>DU</td><td>2024-2025</td><td>ANX-SM-01<", RowOf(browser.Html, goNo));
+        }
+
+        [Theory]
+        [MemberData(nameof(Both))]
+        public async Task Entry_for_a_ULB_without_annexure_empties_its_lists_and_says_it_was_not_saved(Screens screens)
+        {
+            Browser browser = await Browser.SignIn("admin", "admin@123");
+            await OpenEntry(browser, screens, "Rampur", "DU");
+            await browser.Set("ddlULB", "103").PostBack("ddlULB");
+            Assert.Equal("", browser.Options("ddlFY"));
+            Assert.Equal("", browser.Options("ddlannexureid"));
+            await SaveEntry(browser, NewGoNo(), NewDate(), "50");
+            Assert.Equal(new[] { "Record not saved" }, browser.Alerts);
         }
 
         [Theory]
@@ -149,6 +182,37 @@ namespace evberex.Tests
 
         [Theory]
         [MemberData(nameof(Both))]
+        public async Task Bulk_upload_reads_date_cells_short_dates_and_grouped_amounts(Screens screens)
+        {
+            Browser browser = await Browser.SignIn("admin", "admin@123");
+            string cellGo = NewGoNo(), textGo = NewGoNo();
+            DateTime cellDate = NewDate(), textDate = new DateTime(2019, 3, 5);
+            await Import(browser, screens, "filled.xlsx", await Sheet(browser, screens,
+                new object[] { "Sonpur NAC", "PB", "-", "-", "Allotment", cellGo, cellDate, 2500 },
+                new object[] { "Sonpur NAC", "PB", "-", "-", "Allotment", textGo, "5/3/2019", "1,500" }));
+            Assert.Equal(new[] { "Data imported successfully" }, browser.Alerts);
+
+            string table = await ShowReport(browser, screens, "102");
+            Assert.Contains(">" + cellDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), RowOf(table, cellGo));
+            Assert.Contains(">" + textDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), RowOf(table, textGo));
+            Assert.Contains(">1500.00<", RowOf(table, textGo));
+        }
+
+        [Theory]
+        [MemberData(nameof(Both))]
+        public async Task Bulk_upload_names_the_rows_it_could_not_import(Screens screens)
+        {
+            Browser browser = await Browser.SignIn("admin", "admin@123");
+            string goNo = NewGoNo(), date = Day(NewDate());
+            object[] row = { "Sonpur NAC", "PB", "-", "-", "Allotment", goNo, date, 100 };
+            object[] tooLong = { "Sonpur NAC", "PB", "-", "-", "Allotment", goNo + new string('9', 120), Day(NewDate()), 100 };
+            await Import(browser, screens, "filled.xlsx", await Sheet(browser, screens, row, tooLong, row));
+            Assert.Equal(new[] { "Record already exist", "1 row(s) imported, row(s) not imported: 3 4" }, browser.Alerts);
+            Assert.NotEqual("", RowOf(await ShowReport(browser, screens, "102"), goNo));
+        }
+
+        [Theory]
+        [MemberData(nameof(Both))]
         public async Task Bulk_upload_refuses_a_bad_file_and_saves_none_of_it(Screens screens)
         {
             Browser browser = await Browser.SignIn("admin", "admin@123");
@@ -159,6 +223,8 @@ namespace evberex.Tests
             Assert.Equal(new[] { "Invalid ulb" }, browser.Alerts);
             await Import(browser, screens, "filled.xlsx", await Sheet(browser, screens, good, new object[] { "Sonpur NAC", "Survey", "-", "-", "Allotment", NewGoNo(), Day(NewDate()), 100 }));
             Assert.Equal(new[] { "Invalid component" }, browser.Alerts);
+            await Import(browser, screens, "filled.xlsx", await Sheet(browser, screens, good, new object[] { "Sonpur NAC", "PB", "-", "-", null, NewGoNo(), Day(NewDate()), 100 }));
+            Assert.Equal(new[] { "Blank or Empty Cell" }, browser.Alerts);
             await Import(browser, screens, "filled.txt", Encoding.ASCII.GetBytes("ulb,component"));
             Assert.Equal(new[] { "File should be .xlsx format" }, browser.Alerts);
 
@@ -184,8 +250,11 @@ namespace evberex.Tests
             await browser.Attach("FileUploadGO", "order.pdf", pdf).Click("btnSave");
             Assert.Equal(new[] { "File Uploaded Successfully" }, browser.Alerts);
 
-            string download = Regex.Match(RowOf(await ShowReport(browser, screens, "101"), goNo), @"btnpre\d+").Value;
-            await browser.PostBack(download);
+            string row = RowOf(await ShowReport(browser, screens, "101"), goNo);
+            await browser.PostBack(Regex.Match(row, @"btnpre\d+").Value);
+            Assert.Equal(pdf, browser.Body);
+            await ShowReport(browser, screens, "101");
+            await browser.PostBack(Regex.Match(row, @"btnpreq\d+").Value);
             Assert.Equal(pdf, browser.Body);
         }
 
@@ -212,6 +281,10 @@ namespace evberex.Tests
                 string[] exported = Enumerable.Range(4, sheet.Dimension.End.Row - 3).Select(r => sheet.Cells[r, 7].Text).Where(t => t.StartsWith("GO")).ToArray();
                 Assert.Equal(listed, exported);
             }
+
+            await admin.Get("default.aspx?name=Sonpur%20NAC");
+            await admin.Get(screens.Report);
+            Assert.Contains("chkAllULB", admin.Html);
 
             Browser ulb = await Browser.SignIn("rampur", "rampur@123");
             await ulb.Get(screens.Report);
