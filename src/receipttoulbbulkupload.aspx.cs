@@ -424,7 +424,7 @@ namespace evberex
                                 }
                                 if (strNotImported != "")
                                 {
-                                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertNotImported", "alert('" + imported + " row(s) imported, row(s) not imported:" + strNotImported + "')", true);
+                                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertNotImported", "alert('" + imported + " row(s) imported, row(s) not imported:" + strNotImported + "');", true);
                                 }
                                 else if (imported > 0)
                                 {
@@ -471,7 +471,7 @@ namespace evberex
                 }
                 if (existing_dt.Rows.Count > 0)
                 {
-                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record already exist')", true);
+                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record already exist');", true);
                     return imported;
                 }
 

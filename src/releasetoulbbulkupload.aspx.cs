@@ -390,7 +390,7 @@ namespace evberex
                                 }
                                 if (strNotImported != "")
                                 {
-                                    ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertNotImported", "alert('" + intFlag + " row(s) imported, row(s) not imported:" + strNotImported + "')", true);
+                                    ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertNotImported", "alert('" + intFlag + " row(s) imported, row(s) not imported:" + strNotImported + "');", true);
                                 }
                                 else if (intFlag > 0)
                                 {
@@ -440,7 +440,7 @@ namespace evberex
                 }
                 if (dtrelease.Rows.Count > 0)
                 {
-                    ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Record already exist')", true);
+                    ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Record already exist');", true);
                     return intFlag;
                 }
                 DataTable dtmax = new DataTable();

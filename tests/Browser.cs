@@ -28,7 +28,8 @@ namespace evberex.Tests
         public byte[] Body { get; private set; } = new byte[0];
         public HttpResponseMessage Response { get; private set; }
         public string Path => Response.RequestMessage.RequestUri.AbsolutePath;
-        public IEnumerable<string> Alerts => Regex.Matches(Html, @"alert\('([^']*)'\)").Select(m => m.Groups[1].Value);
+        /// <summary>The alerts that a browser runs: each must end its statement, so that two script blocks run one after the other.</summary>
+        public IEnumerable<string> Alerts => Regex.Matches(Html, @"alert\('([^']*)'\)(?=;|//|\s)").Select(m => m.Groups[1].Value);
 
         public static async Task<Browser> SignIn(string user, string password)
         {
