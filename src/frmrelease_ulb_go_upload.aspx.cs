@@ -249,7 +249,7 @@ namespace evberex
                             strGONo = strGONo.Replace("\n", "");
                             strGONo = strGONo.Replace("\r", "");
                             strGONo = strGONo.Replace("\r\n", "");
-                            strGONo = strGONo.Replace("\t".ToString(), "");
+                            strGONo = strGONo.Replace("\t", "");
                             strGONo = strGONo.Replace(" ", "");
                             strGONo = strGONo.Replace('(', '^');
                             strGONo = strGONo.Replace(')', '!');

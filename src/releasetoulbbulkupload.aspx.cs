@@ -449,7 +449,7 @@ namespace evberex
                 dtmax = objDataTransaction.SelectDataTable("SELECT MAX(CAST(slno AS UNSIGNED)) AS totrec FROM release_details");
                 if (dtmax != null)
                 {
-                    if ((dtmax.Rows[0]["totrec"].ToString() is "") == true)
+                    if (dtmax.Rows[0]["totrec"].ToString() == "")
                     {
                         dtmax.Rows[0]["totrec"] = 0;
                     }

@@ -368,7 +368,7 @@ namespace evberex
                     strText[1] = "0" + strText[1];
                 }
                 strText[2] = strText[2].Substring(0, 4);
-                strDateTimex = (string)(strText[1] + "/" + strText[0] + "/" + strText[2]);
+                strDateTimex = strText[1] + "/" + strText[0] + "/" + strText[2];
                 return strDateTimex;
             }
             catch (Exception)
@@ -392,7 +392,7 @@ namespace evberex
                     strText[1] = "0" + strText[1];
                 }
                 strText[2] = strText[2].Substring(0, 4);
-                strDateTimex = (string)(strText[2] + "-" + strText[0] + "-" + strText[1]);
+                strDateTimex = strText[2] + "-" + strText[0] + "-" + strText[1];
                 return strDateTimex;
             }
             catch (Exception)
