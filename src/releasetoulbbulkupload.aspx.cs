@@ -103,9 +103,9 @@ namespace evberex
                     objWorksheet.Cells[1, 6].Value = "go no";
                     objWorksheet.Cells[1, 7].Value = "go date";
                     objWorksheet.Cells[1, 8].Value = "go amount";
-                    var cc1 = objWorksheet.Cells[1, 1, intStartingRow, 9];
-                    var fonttt = cc1.Style.Font;
-                    fonttt.SetFromFont(new Font("Times New Roman", 12));
+                    var range1 = objWorksheet.Cells[1, 1, intStartingRow, 9];
+                    var font1 = range1.Style.Font;
+                    font1.SetFromFont(new Font("Times New Roman", 12));
 
                     objWorksheet.Protection.IsProtected = false;
                     objWorksheet.Protection.AllowSelectLockedCells = false;
@@ -222,13 +222,13 @@ namespace evberex
                                     return;
                                 }
 
-                                string strull_master = "select * from ulb_master";
-                                DataTable dtulll_master = new DataTable();
-                                dtulll_master = objDataTransaction.SelectDataTable(strull_master);
+                                string strulb_master = "select * from ulb_master";
+                                DataTable dtulb_master = new DataTable();
+                                dtulb_master = objDataTransaction.SelectDataTable(strulb_master);
 
-                                string strull_anexmaster_master = "select * from annexure_master";
+                                string stranexmaster = "select * from annexure_master";
                                 DataTable dtanexmaster = new DataTable();
-                                dtanexmaster = objDataTransaction.SelectDataTable(strull_anexmaster_master);
+                                dtanexmaster = objDataTransaction.SelectDataTable(stranexmaster);
 
 
                                 string strreleasedetails = "select * from release_details";
@@ -291,7 +291,7 @@ namespace evberex
                                     string stringulbcode = "";
                                     string stringannexslno = "";
 
-                                    DataRow[] distrowmaster = dtulll_master.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim().Replace("'", "''") + "'");
+                                    DataRow[] distrowmaster = dtulb_master.Select("ulb_name='" + (objExcelworksheet.Cells[l, 1].Value).ToString().Trim().Replace("'", "''") + "'");
                                     if (distrowmaster == null || distrowmaster.Length == 0)
                                     {
                                         ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Invalid ulb')", true);
@@ -361,7 +361,7 @@ namespace evberex
                                     string stringannexslno ="";
 
 
-                                    DataRow[] distrowmaster = dtulll_master.Select("ulb_name='" + (objExcelworksheet.Cells[l1, 1].Value).ToString().Trim().Replace("'", "''") + "'");
+                                    DataRow[] distrowmaster = dtulb_master.Select("ulb_name='" + (objExcelworksheet.Cells[l1, 1].Value).ToString().Trim().Replace("'", "''") + "'");
                                     if (distrowmaster == null || distrowmaster.Length == 0)
                                     {
                                         ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Invalid ulb')", true);

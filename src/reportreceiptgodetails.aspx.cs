@@ -376,9 +376,9 @@ namespace evberex
 
                                     if (j == 6)
                                     {
-                                        string tt = "";
-                                        tt = dtData.Rows[i][j].ToString();
-                                            cell.InnerText = tt;
+                                        string strGonum = "";
+                                        strGonum = dtData.Rows[i][j].ToString();
+                                            cell.InnerText = strGonum;
                                        
 
 
@@ -657,10 +657,10 @@ namespace evberex
                                 {
                                     if (j == 6)
                                     {
-                                        string tt = "";
-                                        tt = dtExelData.Rows[i][j].ToString();
+                                        string strGonum = "";
+                                        strGonum = dtExelData.Rows[i][j].ToString();
             
-                                        ws.Cells[intRow, intCol].Value = tt;
+                                        ws.Cells[intRow, intCol].Value = strGonum;
                                     }
                                     else
                                     {

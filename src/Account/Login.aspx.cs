@@ -111,8 +111,8 @@ namespace evberex.Account
                     lblMsg.Text = "Please provide the password.";
                     return;
                 }
-                HttpBrowserCapabilities ABC = Request.Browser;
-                string strBrowserType = ABC.Browser.ToString();
+                HttpBrowserCapabilities objBrowser = Request.Browser;
+                string strBrowserType = objBrowser.Browser.ToString();
                 HttpRequest currentRequest = HttpContext.Current.Request;
                 string sIPAddress = string.Empty;
 
@@ -125,7 +125,7 @@ namespace evberex.Account
                 {
                     sIPAddress = System.Web.HttpContext.Current.Request.UserHostAddress;
                 }
-                clsLogWriter.writeExMsg("UserName : " + txtUserName.Text.ToString() + " : Browser : " + ABC.Browser.ToString() + " : Version : " + ABC.Version.ToString() + " : IP : " + sIPAddress, this);
+                clsLogWriter.writeExMsg("UserName : " + txtUserName.Text.ToString() + " : Browser : " + objBrowser.Browser.ToString() + " : Version : " + objBrowser.Version.ToString() + " : IP : " + sIPAddress, this);
                 if (ValidateUser(txtUserName.Text, txtUserPass.Text) == true)
                 {
                     Session["user_id"] = dtUserInfo.Rows[0]["user_id"].ToString();
